@@ -242,7 +242,7 @@ public class IapManager : MonoBehaviour
         VehicleInfo bestboughtBike = PlayerData.instance.GetBoughtVehicle(bestID);
         LevelInfo curLevel = LevelManager.instance.GetLevelFromGroup(PlayerData.instance.curLevel);
         int needgold = 0;
-        if (bestID == VehicleManager.instance._vehicleInfos.Count + 1)
+        if (bestID == VehicleManager.instance._vehicleInfos.Count)
         {
             int lev = (int)bestboughtBike.attrLevel[0];
             VehicleLevelUpInfo levteinfo = VehicleManager.instance.GetLevelUpInfo(bestID, lev + 1);

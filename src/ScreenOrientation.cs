@@ -1,0 +1,7 @@
+public enum ScreenOrientation
+{
+    Left,
+    Right,
+    Top,
+    Bottom
+}

@@ -1,0 +1,10 @@
+public enum UIControlState
+{
+    Main,
+    Garage
+}
+
+public class UIController
+{
+    public static UIControlState controlState;
+}

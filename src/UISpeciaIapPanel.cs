@@ -1,0 +1,8 @@
+/// <summary>The special package window (SpecialIapPanel).</summary>
+public class UISpeciaIapPanel : IapOfferWnd
+{
+    protected override IapInfo GetIapInfo()
+    {
+        return IapManager.instance.GetSpecailIapInfo();
+    }
+}
