@@ -101,7 +101,6 @@ public class PlayerData
         int count;
         counts.TryGetValue(id, out count);
         counts[id] = count + 1;
-        Save();
         return count + 1;
     }
 }
