@@ -45,6 +45,13 @@ public abstract class GameTest
         return TSingleton<UIManagerT>.Singleton.ShowWindow(name).GetGameObject().GetComponent<T>();
     }
 
+    /// <summary>Shows a window, as a menu button would, and runs a frame so that it starts.</summary>
+    protected static void Open(string window)
+    {
+        Window<WWindow>(window);
+        Frames();
+    }
+
     protected static T Part<T>(string path)
     {
         return GameObject.Find(path).GetComponent<T>();

@@ -72,8 +72,7 @@ public class OfferTests : GameTest
     public void Recommended_offer_shows_the_promotion_buys_it_and_records_its_close()
     {
         Frames();
-        Window<IapRecommend>("RecommenIapPanel");
-        Frames();
+        Open("RecommenIapPanel");
         Assert.Equal("$ 1.99", Text("RecommenIapPanel/txtOldPrice"));
         Assert.Equal("$ 0.99", Text("RecommenIapPanel/txtPrice"));
         Assert.Equal("30000", Text("RecommenIapPanel/txtGetGold"));
@@ -97,8 +96,7 @@ public class OfferTests : GameTest
     {
         Frames();
         Player.canBuyGold = Player.canBuyDiamond = false;
-        Window<IapRecommend>("RecommenIapPanel");
-        Frames();
+        Open("RecommenIapPanel");
         Assert.False(Active("RecommenIapPanel"));
     }
 
@@ -108,8 +106,7 @@ public class OfferTests : GameTest
         Frames();
         foreach (var (window, price) in new[] { ("GoldPackageIapPanel", "$ 2.99"), ("SpecialIapPanel", "$ 4.99"), ("NoviceIapPanel", "$ 6.99"), ("ChristmasPanellIapPanel", "$ 0.99") })
         {
-            Window<IapOfferWnd>(window);
-            Frames();
+            Open(window);
             Assert.Equal(price, Text(window + "/txtPrice"));
             Part<IapOfferWnd>(window).OnEnterIap();
             Frames(3);

@@ -9,7 +9,7 @@ public class ShopTests : GameTest
     {
         Frames();
         Player.unlockMotorKey = 2;
-        TestOpen("IapWindowPanel");
+        Open("IapWindowPanel");
         Assert.Equal("$ 1.99", Text("IapWindowPanel/pack1/txtPrice"));
         Assert.Equal("240000", Text("IapWindowPanel/pack3/txtGet"));
         Assert.Equal("+ 20 %", Text("IapWindowPanel/pack3/txtAddPercent"));
@@ -23,17 +23,11 @@ public class ShopTests : GameTest
         Assert.Equal("0", Text("IapWindowPanel/lifeNode/txtTotalNum"));
     }
 
-    static void TestOpen(string window)
-    {
-        Window<WWindow>(window);
-        Frames();
-    }
-
     [Fact]
     public void Unpaid_buy_closes_the_shop_shows_the_failure_and_offers_the_special_package_after_the_first_cancel()
     {
         Frames();
-        TestOpen("IapWindowPanel");
+        Open("IapWindowPanel");
         Part<UnityEngine.UI.Button>("IapWindowPanel/pack3/buyBtn").onClick.Invoke();
         Frames(3);
         Assert.False(Active("IapWindowPanel"));
@@ -56,7 +50,7 @@ public class ShopTests : GameTest
     public void Paid_buy_credits_the_item_and_shows_success()
     {
         Frames();
-        TestOpen("IapWindowPanel");
+        Open("IapWindowPanel");
         AndroidInAppPurchaseManager.Client.pays = true;
         Part<UnityEngine.UI.Button>("IapWindowPanel/pack8/buyBtn").onClick.Invoke();
         Frames(3);
@@ -101,7 +95,7 @@ public class ShopTests : GameTest
     public void Item_rules_of_the_paid_callback()
     {
         Frames();
-        TestOpen("IapWindowPanel");
+        Open("IapWindowPanel");
         Buy(IapManager.doubleCoinID, true);
         Assert.True(Player.haveBuyDoubleCoin);
         Assert.False(Active("IapWindowPanel/doubleCoinNode"));
