@@ -27,11 +27,13 @@ public class UIDailyPanel : WWindow {
 	
 	// Update is called once per frame
 	void Update () {
+#if UNITY_EDITOR
         if (Input.GetKeyDown(KeyCode.A))
         {
-            // Pressing A while this panel is open wipes every saved PlayerPrefs key.
+            // In the editor only, pressing A while this panel is open wipes every saved PlayerPrefs key.
             PlayerPrefs.DeleteAll();
         }
+#endif
 	}
 
     public void OnClose()

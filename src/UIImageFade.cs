@@ -8,6 +8,7 @@ public class UIImageFade : MonoBehaviour
 	public bool startInvisible;
 	public Image image;
 	public float duration = 0.3f;
+	private bool hiding;
 
 	// Use this for initialization
 	void Start ()
@@ -40,9 +41,12 @@ public class UIImageFade : MonoBehaviour
 
 	public void Show(float delay)
 	{
-		// Showing an already-active object does nothing. This stops the fade from restarting at 0.
-		if (this.gameObject.activeSelf)
+		// Showing an already-active object that is not fading out does nothing. This stops the fade
+		// from restarting at 0; a running hide is stopped so that it cannot deactivate the object.
+		if (this.gameObject.activeSelf && !hiding)
 			return;
+		iTween.Stop(gameObject);
+		hiding = false;
 		gameObject.SetActive(true);
 		Hashtable args = new Hashtable();
 		args.Add("delay", delay);
@@ -71,10 +75,12 @@ public class UIImageFade : MonoBehaviour
         // fade completes.
         args.Add("oncomplete", "OnTweenCompleted");
         args.Add("oncompletetarget", this.gameObject);
+        hiding = true;
         iTween.ValueTo(gameObject, args);
 	}
     private void OnTweenCompleted()
     {
+        hiding = false;
         gameObject.SetActive(false);
     }
 	private void OnFade (float val)

@@ -1,4 +1,4 @@
-// Stand-in for the iTween plug-in: MoveTo, ScaleTo and ValueTo as plain frame-by-frame tweens.
+// Stand-in for the iTween plug-in: MoveTo, ScaleTo, ValueTo and Stop as plain frame-by-frame tweens.
 // Not iTween's code.
 using System;
 using System.Collections;
@@ -26,6 +26,7 @@ public class iTween : MonoBehaviour
     public static void MoveTo(GameObject target, Hashtable args) { Add(target, args, Kind.Move); }
     public static void ScaleTo(GameObject target, Hashtable args) { Add(target, args, Kind.Scale); }
     public static void ValueTo(GameObject target, Hashtable args) { Add(target, args, Kind.Value); }
+    public static void Stop(GameObject target) { target.components.RemoveAll(c => c is iTween); }
 
     static void Add(GameObject target, Hashtable args, Kind kind)
     {

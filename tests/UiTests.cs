@@ -18,7 +18,7 @@ public class UiTests : GameTest
         Player.Save();
         Engine.Press(KeyCode.A);
         Frames();
-        Assert.False(PlayerPrefs.HasKey("PlayerData"));
+        Assert.True(PlayerPrefs.HasKey("PlayerData"));
 
         Part<UIDailyPanel>("DailyPanel").OnClose();
         Assert.Contains("play clickSound", output.ToString());
