@@ -50,7 +50,7 @@ public class IapManager : MonoBehaviour
         AndroidInAppPurchaseManager.ActionProductPurchased += AndroidInAppPurchaseManager_ActionProductPurchased;
         AndroidInAppPurchaseManager.ActionBillingSetupFinished += OnBillingConnected;
         AndroidInAppPurchaseManager.ActionProductConsumed += AndroidInAppPurchaseManager_ActionProductConsumed;
-        AndroidInAppPurchaseManager.ActionRetrieveProducsFinished += AndroidInAppPurchaseManager_ActionRetrieveProducsFinished; ;
+        AndroidInAppPurchaseManager.ActionRetrieveProducsFinished += AndroidInAppPurchaseManager_ActionRetrieveProducsFinished;
     }
 
     void AndroidInAppPurchaseManager_ActionRetrieveProducsFinished(BillingResult obj)
@@ -128,8 +128,7 @@ public class IapManager : MonoBehaviour
         }
         else
         {
-            string message = "Product Purchase Failed" + result.Response.ToString() + " " + result.Message;
-            Debug.Log(message);
+            Debug.Log("Product Purchase Failed" + result.Response.ToString() + " " + result.Message);
 
         }
     }
@@ -244,11 +243,10 @@ public class IapManager : MonoBehaviour
         int needgold = 0;
         if (bestID == VehicleManager.instance._vehicleInfos.Count)
         {
-            int lev = (int)bestboughtBike.attrLevel[0];
+            int lev = bestboughtBike.attrLevel[0];
             VehicleLevelUpInfo levteinfo = VehicleManager.instance.GetLevelUpInfo(bestID, lev + 1);
             if (levteinfo != null)
             {
-                int max = levteinfo.consumeGold[0];
                 if (PlayerData.instance.gold < levteinfo.consumeGold[0])
                 {
                     needgold = levteinfo.consumeGold[0] - PlayerData.instance.gold;
@@ -559,7 +557,7 @@ public class IapManager : MonoBehaviour
                 var win = TSingleton<UIManagerT>.Singleton.ShowWindow("TryBikeFreeWindowPanel");
                 win.GetGameObject().GetComponent<UITryBikeFreeWnd>().OnActiveFalse();
             }
-            var panelback = (WPanelInterface)TSingleton<UIManagerT>.Singleton.ShowWindow("PayBackWindowPanel");
+            var panelback = TSingleton<UIManagerT>.Singleton.ShowWindow("PayBackWindowPanel");
             panelback.GetGameObject().GetComponent<UICommonWnd>().ShowPayBack(false, () =>
                 {
                     //检测是否是赠送的机车的礼包
@@ -601,7 +599,7 @@ public class IapManager : MonoBehaviour
         action["Result"] = "Success";
         action["IapID"] = "" + infoID;
         action["Count"] = "" + PlayerData.instance.ADDPaySuccessCountWithIapID(infoID);
-        Umeng.Analytics.Event("PayState", action);;
+        Umeng.Analytics.Event("PayState", action);
         PlayerData.instance.gold += info.gold;
         PlayerData.instance.diamond += info.diamond;
         PlayerData.instance.totalGold += info.gold;
@@ -714,18 +712,18 @@ public class IapManager : MonoBehaviour
                 var win = TSingleton<UIManagerT>.Singleton.ShowWindow("TryBikeFreeWindowPanel");
                 win.GetGameObject().GetComponent<UITryBikeFreeWnd>().OnActiveFalse();
             }
-            var panelback = (WPanelInterface)TSingleton<UIManagerT>.Singleton.ShowWindow("PayBackWindowPanel");
+            var panelback = TSingleton<UIManagerT>.Singleton.ShowWindow("PayBackWindowPanel");
 
             panelback.GetGameObject().GetComponent<UICommonWnd>().ShowPayBack(true, () =>
                 {
-                    var win = (WPanelInterface)TSingleton<UIManagerT>.Singleton.ShowWindow("ShowBike");
+                    var win = TSingleton<UIManagerT>.Singleton.ShowWindow("ShowBike");
                     win.GetGameObject().GetComponent<UIShowBikeWnd>().ShowCar(info.bikeid, false);
                 });
 
         }
         else
         {
-            var panelback = (WPanelInterface)TSingleton<UIManagerT>.Singleton.ShowWindow("PayBackWindowPanel");
+            var panelback = TSingleton<UIManagerT>.Singleton.ShowWindow("PayBackWindowPanel");
 
             panelback.GetGameObject().GetComponent<UICommonWnd>().ShowPayBack(true, () =>
                 {
@@ -749,8 +747,7 @@ public class IapManager : MonoBehaviour
         }
         else if (infoID == 28)//圣诞礼包
         {
-            string marrychrismas = "MarryChristmasYear" + System.DateTime.Now.Year;
-            PlayerPrefs.SetInt(marrychrismas, 1);
+            PlayerPrefs.SetInt("MarryChristmasYear" + System.DateTime.Now.Year, 1);
         }
         else if (infoID == doubleCoinID)//双倍礼包
         {

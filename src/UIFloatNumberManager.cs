@@ -14,7 +14,6 @@ public class UIFloatNumberManager : MonoBehaviour {
         for (var i = 0; i < POOL_ITEM_COUNT; ++i)
         {
             GameObject go = GameObject.Instantiate<GameObject>(Resources.Load<GameObject>("FloatText"));
-            UIFloatNumber fn = go.GetComponent<UIFloatNumber>();
             this._pool.Add(go);
         }  
     }
