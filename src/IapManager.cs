@@ -19,11 +19,11 @@ public class IapManager : MonoBehaviour
 
     public List<IapInfo> _iapInfoList = new List<IapInfo>();
 
-    bool _recoving;
-    private string _curRecoveSKU = string.Empty;
+    bool _recovering;
+    private string _curRecoverSKU = string.Empty;
 
     string _buyItemName = string.Empty;
-    int _buyItmeId;
+    int _buyItemId;
 
     public static IapManager instance
     {
@@ -55,12 +55,12 @@ public class IapManager : MonoBehaviour
 
     void AndroidInAppPurchaseManager_ActionRetrieveProducsFinished(BillingResult obj)
     {
-        _recoving = false;
+        _recovering = false;
         Debug.Log("Retrieve!");
-        if (!string.IsNullOrEmpty(_curRecoveSKU))
+        if (!string.IsNullOrEmpty(_curRecoverSKU))
         {
-            Debug.Log("Retrieve SKU:" + _curRecoveSKU);
-            AndroidInAppPurchaseManager.Client.Consume(_curRecoveSKU);
+            Debug.Log("Retrieve SKU:" + _curRecoverSKU);
+            AndroidInAppPurchaseManager.Client.Consume(_curRecoverSKU);
         }
     }
 
@@ -68,30 +68,30 @@ public class IapManager : MonoBehaviour
     {
         if (result.IsSuccess)
         {
-            _recoving = false;
+            _recovering = false;
             OnProcessingPurchasedProduct(result.Purchase);
         }
         else if (result.Response == ItemAlreadyOwnedResponse)
         {
             // 发现当前商品是已拥有商品，需要做reover取回购买的商品
-            RecovePurchase(result.Purchase.SKU);
+            RecoverPurchase(result.Purchase.SKU);
             Debug.Log("couseme sku:" + result.Purchase.SKU);
         }
         else
         {
-            _recoving = false;
+            _recovering = false;
             //购买异常
-            instance.InPurchasCallBack(_buyItmeId, true);
+            instance.InPurchasCallBack(_buyItemId, true);
         }
         Debug.Log("Purchased Response: " + result.Response.ToString() + " " + result.Message);
     }
 
-    void RecovePurchase(string sku)
+    void RecoverPurchase(string sku)
     {
-        if (_recoving)
+        if (_recovering)
             return;
-        _recoving = true;
-        _curRecoveSKU = sku;
+        _recovering = true;
+        _curRecoverSKU = sku;
         AndroidInAppPurchaseManager.Client.RetrieveProducDetails();
 
     }
@@ -124,7 +124,7 @@ public class IapManager : MonoBehaviour
     {
         if (result.IsSuccess)
         {
-            InPurchasCallBack(_buyItmeId);
+            InPurchasCallBack(_buyItemId);
         }
         else
         {
@@ -133,11 +133,11 @@ public class IapManager : MonoBehaviour
         }
     }
 
-    public IapInfo GetIapInfoFromID(int ipaID)
+    public IapInfo GetIapInfoFromID(int iapID)
     {
         foreach (IapInfo info in _iapInfoList)
         {
-            if (info.id == ipaID)
+            if (info.id == iapID)
             {
                 return info;
             }
@@ -244,12 +244,12 @@ public class IapManager : MonoBehaviour
         if (bestID == VehicleManager.instance._vehicleInfos.Count)
         {
             int lev = bestboughtBike.attrLevel[0];
-            VehicleLevelUpInfo levteinfo = VehicleManager.instance.GetLevelUpInfo(bestID, lev + 1);
-            if (levteinfo != null)
+            VehicleLevelUpInfo levelUpInfo = VehicleManager.instance.GetLevelUpInfo(bestID, lev + 1);
+            if (levelUpInfo != null)
             {
-                if (PlayerData.instance.gold < levteinfo.consumeGold[0])
+                if (PlayerData.instance.gold < levelUpInfo.consumeGold[0])
                 {
-                    needgold = levteinfo.consumeGold[0] - PlayerData.instance.gold;
+                    needgold = levelUpInfo.consumeGold[0] - PlayerData.instance.gold;
                 }
             }
         }
@@ -286,7 +286,7 @@ public class IapManager : MonoBehaviour
 
     public IapInfo GetPromotionIapInfo()
     {
-        int curLevel = PlayerExpManager.instance.GetPlayerLever();
+        int curLevel = PlayerExpManager.instance.GetPlayerLevel();
 
         if (PlayerData.instance.canBuyDiamond && PlayerData.instance.diamond < Lowdiamond)
         {
@@ -358,13 +358,13 @@ public class IapManager : MonoBehaviour
         {
             AndroidInAppPurchaseManager.Client.Connect();
             _buyItemName = itemName;
-            _buyItmeId = itemId;
+            _buyItemId = itemId;
         }
         else
         {
             _buyItemName = string.Empty;
             AndroidInAppPurchaseManager.Client.Purchase(itemName);
-            _buyItmeId = itemId;
+            _buyItemId = itemId;
         }
     }
 
@@ -563,9 +563,9 @@ public class IapManager : MonoBehaviour
                     //检测是否是赠送的机车的礼包
                     if (PlayerData.instance.BuyFreeBike)
                     {
-                        VehicleCfgInfo carfivew = VehicleManager.instance.GetFreeVehicleInfo();
+                        VehicleCfgInfo freeBike = VehicleManager.instance.GetFreeVehicleInfo();
                         var win = TSingleton<UIManagerT>.Singleton.ShowWindow("TryBikeFreeWindowPanel");
-                        win.GetGameObject().GetComponent<UITryBikeFreeWnd>().ShowCar(Language.instance.GetText(96), Language.instance.GetText(99), Language.instance.GetText(101), carfivew.id, TryFreeBkeState.Buy);
+                        win.GetGameObject().GetComponent<UITryBikeFreeWnd>().ShowCar(Language.instance.GetText(96), Language.instance.GetText(99), Language.instance.GetText(101), freeBike.id, TryFreeBkeState.Buy);
                     }
                     else
                     {
@@ -592,7 +592,7 @@ public class IapManager : MonoBehaviour
             Umeng.Analytics.Event("PayState", failedaction);
             return;
         }
-        _buyItmeId = 0;
+        _buyItemId = 0;
         IapInfo info = GetIapInfoFromID(infoID);
         Umeng.GA.Pay(info.price, Umeng.GA.PaySource.AppStore, infoID + "", 1, info.diamond + info.gold);
         Dictionary<string, string> action = new Dictionary<string, string>();
@@ -642,7 +642,7 @@ public class IapManager : MonoBehaviour
                 PlayerData.instance.Buy(cfginfo);
                 GaragePanel.instance.Refresh(GaragePanel.instance._curId);
                 PlayerData.instance.gold -= cfginfo.gold;        //减少金币
-                if ((PlayerExpManager.instance.GetPlayerLever() < cfginfo.level && PlayerData.instance.unlockMotorKey > 0) || infoID == addKeyID)
+                if ((PlayerExpManager.instance.GetPlayerLevel() < cfginfo.level && PlayerData.instance.unlockMotorKey > 0) || infoID == addKeyID)
                 {
                     PlayerData.instance.unlockMotorKey -= 1;
                 }
@@ -665,7 +665,7 @@ public class IapManager : MonoBehaviour
             if (PlayerData.instance.gold >= modelinfo.gold)
             {
                 PlayerData.instance.gold -= modelinfo.gold;        //减少金币
-                if ((PlayerExpManager.instance.GetPlayerLever() < modelinfo.level && PlayerData.instance.unlockMotorKey > 0) || infoID == addKeyID)
+                if ((PlayerExpManager.instance.GetPlayerLevel() < modelinfo.level && PlayerData.instance.unlockMotorKey > 0) || infoID == addKeyID)
                 {
                     PlayerData.instance.unlockMotorKey -= 1;
                 }

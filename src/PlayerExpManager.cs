@@ -12,7 +12,7 @@ public class PlayerExpManager
     }
 
     // the highest level whose experience the player has reached
-    public int GetPlayerLever()
+    public int GetPlayerLevel()
     {
         return _expInfos.Where(e => e.exp <= PlayerData.instance.exp).Max(e => e.level);
     }

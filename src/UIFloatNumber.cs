@@ -13,7 +13,7 @@ public class UIFloatNumber : MonoBehaviour {
     Vector3 moveUpVec = new Vector3(0, 100, 0);
     Vector3 _outPos = Vector3.zero;
     private float _delay;
-    private Vector3 _orjPos;
+    private Vector3 _origPos;
     private Transform _trans;
 
     void Awake()
@@ -36,9 +36,9 @@ public class UIFloatNumber : MonoBehaviour {
         // The anchored position is set first so that the local position read next is the new start
         // point.
         this.rectTrans.anchoredPosition = startPos;
-        _orjPos = _trans.localPosition;
+        _origPos = _trans.localPosition;
         // The number rises 100 units from wherever it starts.
-        _outPos = _orjPos + moveUpVec;
+        _outPos = _origPos + moveUpVec;
 
         Hashtable hash = new Hashtable();
         hash.Add("islocal", true);

@@ -27,7 +27,7 @@ public class UIMover : MonoBehaviour {
 	Vector3 upVec = new Vector3(0, 1, 0);
 	Vector3 rightVec = new Vector3(1, 0, 0);
 	
-	bool isInitialied = false;
+	bool isInitialized = false;
 	
 	// Use this for initialization
 	void Start ()
@@ -46,7 +46,7 @@ public class UIMover : MonoBehaviour {
 		
 		// The start position is captured on the first Update, not in Start, so that layout can
 		// settle first. The authored position is always the inside position.
-		if (!isInitialied) {
+		if (!isInitialized) {
 			startPosition = trans.localPosition;
 			if (startOutside)
 			{
@@ -70,7 +70,7 @@ public class UIMover : MonoBehaviour {
                 state = MenuItemMoveState.Outside;
 			}
 			
-			isInitialied = true;
+			isInitialized = true;
 		}
         if (isInside)
         {
